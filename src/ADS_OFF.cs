@@ -12,6 +12,32 @@ public class ADS_OFF : MonoBehaviour {
 	
 	}
 	
+	private void OnEnable () {
+		OnePF.OpenIABEventManager.billingSupportedEvent += OnBillingSupported;
+		OnePF.OpenIABEventManager.billingNotSupportedEvent += OnBillingNotSupported;
+		OnePF.OpenIABEventManager.queryInventoryFailedEvent += OnQueryInventoryFailed;
+		OnePF.OpenIABEventManager.purchaseSucceededEvent += OnPurchaseSucceded;
+		OnePF.OpenIABEventManager.purchaseFailedEvent += OnPurchaseFailed;
+		OnePF.OpenIABEventManager.consumePurchaseSucceededEvent += OnConsumePurchaseSucceeded;
+		OnePF.OpenIABEventManager.consumePurchaseFailedEvent += OnConsumePurchaseFailed;
+		OnePF.OpenIABEventManager.transactionRestoredEvent += OnTransactionRestored;
+		OnePF.OpenIABEventManager.restoreSucceededEvent += OnRestoreSucceeded;
+		OnePF.OpenIABEventManager.restoreFailedEvent += OnRestoreFailed;
+	}
+	
+	private void OnDisable () {
+		OnePF.OpenIABEventManager.billingSupportedEvent -= OnBillingSupported;
+		OnePF.OpenIABEventManager.billingNotSupportedEvent -= OnBillingNotSupported;
+		OnePF.OpenIABEventManager.queryInventoryFailedEvent -= OnQueryInventoryFailed;
+		OnePF.OpenIABEventManager.purchaseSucceededEvent -= OnPurchaseSucceded;
+		OnePF.OpenIABEventManager.purchaseFailedEvent -= OnPurchaseFailed;
+		OnePF.OpenIABEventManager.consumePurchaseSucceededEvent -= OnConsumePurchaseSucceeded;
+		OnePF.OpenIABEventManager.consumePurchaseFailedEvent -= OnConsumePurchaseFailed;
+		OnePF.OpenIABEventManager.transactionRestoredEvent -= OnTransactionRestored;
+		OnePF.OpenIABEventManager.restoreSucceededEvent -= OnRestoreSucceeded;
+		OnePF.OpenIABEventManager.restoreFailedEvent -= OnRestoreFailed;
+	}
+	
 	public void ClickADSOff () {
 	
 		// The second argument is the developer payload, left empty.

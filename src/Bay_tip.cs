@@ -16,6 +16,32 @@ public class Bay_tip : MonoBehaviour {
 	}
 	
 	
+	private void OnEnable () {
+		OnePF.OpenIABEventManager.billingSupportedEvent += OnBillingSupported;
+		OnePF.OpenIABEventManager.billingNotSupportedEvent += OnBillingNotSupported;
+		OnePF.OpenIABEventManager.queryInventoryFailedEvent += OnQueryInventoryFailed;
+		OnePF.OpenIABEventManager.purchaseSucceededEvent += OnPurchaseSucceded;
+		OnePF.OpenIABEventManager.purchaseFailedEvent += OnPurchaseFailed;
+		OnePF.OpenIABEventManager.consumePurchaseSucceededEvent += OnConsumePurchaseSucceeded;
+		OnePF.OpenIABEventManager.consumePurchaseFailedEvent += OnConsumePurchaseFailed;
+		OnePF.OpenIABEventManager.transactionRestoredEvent += OnTransactionRestored;
+		OnePF.OpenIABEventManager.restoreSucceededEvent += OnRestoreSucceeded;
+		OnePF.OpenIABEventManager.restoreFailedEvent += OnRestoreFailed;
+	}
+	
+	private void OnDisable () {
+		OnePF.OpenIABEventManager.billingSupportedEvent -= OnBillingSupported;
+		OnePF.OpenIABEventManager.billingNotSupportedEvent -= OnBillingNotSupported;
+		OnePF.OpenIABEventManager.queryInventoryFailedEvent -= OnQueryInventoryFailed;
+		OnePF.OpenIABEventManager.purchaseSucceededEvent -= OnPurchaseSucceded;
+		OnePF.OpenIABEventManager.purchaseFailedEvent -= OnPurchaseFailed;
+		OnePF.OpenIABEventManager.consumePurchaseSucceededEvent -= OnConsumePurchaseSucceeded;
+		OnePF.OpenIABEventManager.consumePurchaseFailedEvent -= OnConsumePurchaseFailed;
+		OnePF.OpenIABEventManager.transactionRestoredEvent -= OnTransactionRestored;
+		OnePF.OpenIABEventManager.restoreSucceededEvent -= OnRestoreSucceeded;
+		OnePF.OpenIABEventManager.restoreFailedEvent -= OnRestoreFailed;
+	}
+	
 	public void ClickBayTip () {
 		
 		// The second argument is the developer payload, left empty.

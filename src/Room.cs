@@ -551,13 +551,13 @@ public class Room : MonoBehaviour
     void Update()
     {
         // Using the candle is also checked every frame while the picture is open, so selecting the
-        // candle while viewing the picture applies it without another click. Unlike PictureK1(),
-        // this path does not set K1PictureUsed.
+        // candle while viewing the picture applies it without another click.
         if (RoomNow == "PictureK1" && K1Picture.GetComponent<Image>().sprite != K1PictureTrue)
             if(GetComponent<Inventory>()._ItemInHand == "Зажженная свеча")
             {
                 DestroyUsedItem();
                 K1Picture.GetComponent<Image>().sprite = K1PictureTrue;
+                K1PictureUsed = true;
                 K1 = K1_2;
                 BackGround.GetComponent<Image>().sprite = K1;
             }

@@ -226,6 +226,7 @@ public class SaveAndLoading : MonoBehaviour {
 		}
 
 		if (SaveManager.ChestHold1Open == 1) {
+			gameObject.GetComponent<Room>().ChestHold1Open = true;
 			for (int i = 0; i < ItemInScene.Length; i++) {
 				// The background is set on every loop pass; this has no effect only when
 				// ItemInScene is empty, where the chest sprite is not applied.
