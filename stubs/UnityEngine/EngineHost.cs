@@ -103,6 +103,7 @@ namespace UnityEngine
 				}
 		}
 
+		/// <summary>Calls the method, whatever its access, on the object's enabled MonoBehaviours.</summary>
 		internal static void Send(GameObject go, string method, object value)
 		{
 			bool received = false;
