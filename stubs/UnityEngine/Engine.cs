@@ -121,8 +121,7 @@ namespace UnityEngine
 	public struct Color
 	{
 		public float r, g, b, a;
-		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static Color black => new Color(0, 0, 0, 1);
+		public static Color black => new Color { a = 1 };
 	}
 
 	public class Sprite : Object
