@@ -319,13 +319,13 @@ public static class Levels
 
 		GameObject Thing(string name, GameObject parent, bool active = true)
 		{
-			var go = Tappable(name, parent, active, Prefab(name).GetComponent<Item>().sprite);
-			var item = go.AddComponent<Item>();
+			var resource = Prefab(name);
+			var item = Tappable(name, parent, active, resource.GetComponent<Item>().sprite).AddComponent<Item>();
 			item.Name = name;
-			item.sprite = go.GetComponent<Image>().sprite;
-			item.ObjResourse = Prefab(name);
+			item.sprite = resource.GetComponent<Item>().sprite;
+			item.ObjResourse = resource;
 			item.InventoryTransform = bag.transform;
-			return go;
+			return item.gameObject;
 		}
 
 		/// <summary>A map piece; its Item, disabled, only names it for the save.</summary>

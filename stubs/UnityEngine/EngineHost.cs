@@ -23,7 +23,7 @@ namespace UnityEngine
 
 		public static void Print(string line) => Console.WriteLine(line);
 
-		internal static IEnumerable<GameObject> Live() => scene.Where(g => g.activeInHierarchy).ToList();
+		internal static IEnumerable<GameObject> Live() => scene.Where(g => g.activeInHierarchy);
 
 		internal static void RequestLevel(object level) => pendingLevel = level;
 
@@ -48,7 +48,7 @@ namespace UnityEngine
 		{
 			Time.deltaTime = deltaTime;
 			time += deltaTime;
-			var behaviours = scene.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.live).ToList();
+			var behaviours = scene.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.live).ToList();
 			foreach (var b in behaviours.Where(b => !b.started && b.live))
 			{
 				b.started = true;
