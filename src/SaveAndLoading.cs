@@ -350,6 +350,7 @@ public class SaveAndLoading : MonoBehaviour {
 				}
 			}
 		}
+		ExitGame ();
 	}
 
 	[System.Serializable]

@@ -190,17 +190,19 @@ public class RoomTests : GameTest
 		Use("КлючКрасный", "Main Camera/ЛюкOpen", "Map1/ItemClick");
 		Use("Ключ от сундука", "Main Camera/ChestHold1", "wait 0.6");
 		Use("Лестница", "Main Camera/StairsK2");
-		Give("Ключ зеленый");
 		Play("Main Camera/DoorT1_K1");
+		Use("Ключ зеленый", "Main Camera/DoorK1_T3", "Main Camera/ButtonBack");
 		var held = Held;
 
+		// Then the program starts again on the same data folder: the save left by the Continue holds it all.
 		for (int round = 0; round < 2; round++)
 		{
-			ToMenuAndContinue();
+			if (round == 0) ToMenuAndContinue();
+			else { Program.Start(); Play("Menu/Continue", "wait 0.2"); }
 			Assert.True(Room.RoomNow == "K1" && Live("K1Entry") && Room.T1 == Room.T1OpenChest);
 			Assert.Equal(held, Held);
 			Assert.Equal(new[] { true, true, false, false }, Inventory.ItemInvent[0].GetComponent<MapItem>().MapNumber);
-			Assert.True(Room.DoorK1_T2 && Room.ЛюкОткрыт && Room.ChestHold1Open && Room.K1PictureUsed && Save.UsedStairs);
+			Assert.True(Room.DoorK1_T2 && Room.DoorT3Open && Room.ЛюкОткрыт && Room.ChestHold1Open && Room.K1PictureUsed && Save.UsedStairs);
 			Assert.Equal("picture lit", Room.K1Picture.GetComponent<Image>().sprite.name);
 			Assert.True(Room.ItemK2_mini[1].transform.FindChild("Лестница").gameObject.activeSelf);
 			Play("wait 0.1");
