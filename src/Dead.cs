@@ -26,8 +26,8 @@ public class Dead : MonoBehaviour {
 	void Update () {
         
         timer -= Time.deltaTime;
-        // Truncation toward zero gives 0 for timer between -1 and 1, so shaking lasts until timer
-        // reaches -1.
+        // Truncation toward zero gives 0 for timer between -1 and 1; the shaking lasts until the
+        // load at 0.
         _timer = (int)timer;
 
         if (_timer == 0 || _timer == 1 || _timer == 2)
@@ -42,9 +42,9 @@ public class Dead : MonoBehaviour {
 
             }
         }
-        // The flag keeps the advert and the scene load to one call while _timer stays 0 across
-        // frames.
-        if (_timer == 0 && !dead)
+        // The flag keeps the advert and the scene load to one call while timer stays at or below 0
+        // across frames.
+        if (timer <= 0 && !dead)
         {
             dead = true;
             GameObject.Find("Main Camera").GetComponent<AdvertiseServise>().AfterDead();

@@ -68,9 +68,9 @@ public class Inventory : MonoBehaviour {
             {
                 if (!firstjoin)
                 {
-                    // The search runs only while both indices are still 21; with duplicates the
+                    // The search runs while either index is still 21; with duplicates the
                     // highest matching slot wins.
-                    if (v1 == 21 && v2 == 21)
+                    if (v1 == 21 || v2 == 21)
                     {
                         for (int i = 0; i < ItemInvent.Length; i++)
                         {

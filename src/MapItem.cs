@@ -68,7 +68,8 @@ public class MapItem : MonoBehaviour {
 				break;
 			}
 
-			else if (player.GetComponent<Inventory> ().ItemInvent [i] == null && player.GetComponent<Inventory> ().ItemInvent [i + 1] == null && player.GetComponent<Inventory> ().ItemInvent [i + 2] == null) {
+			// Slots past the end count as free, so the last one or two slots can still take the map.
+			else if (player.GetComponent<Inventory> ().ItemInvent [i] == null && (i + 1 >= player.GetComponent<Inventory> ().ItemInvent.Length || player.GetComponent<Inventory> ().ItemInvent [i + 1] == null) && (i + 2 >= player.GetComponent<Inventory> ().ItemInvent.Length || player.GetComponent<Inventory> ().ItemInvent [i + 2] == null)) {
 				k = i;
 				player.GetComponent<Inventory> ().ItemInvent [i] = ObjResourse;
 				player.GetComponent<Inventory> ().ItemInvent [i].GetComponent<MapItem> ().MapNumber [Number] = true;

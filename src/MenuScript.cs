@@ -45,7 +45,7 @@ public class MenuScript : MonoBehaviour {
 		ClickSource ();
 		// Needs both the save file and the Continue flag; otherwise the press only plays the
 		// click.
-		if (System.IO.File.Exists (Application.persistentDataPath + "SaveItem.xml") && PlayerPrefs.GetString("Game") == "Continue")
+		if (System.IO.File.Exists (System.IO.Path.Combine (Application.persistentDataPath, "SaveItem.xml")) && PlayerPrefs.GetString("Game") == "Continue")
 						Application.LoadLevel (5);
 	}
 	

@@ -518,7 +518,6 @@ public class Room : MonoBehaviour
 
     /// <summary>
     /// The first click with the blue key only unlocks the door; entering P takes a second click.
-    /// This transition does not call ExitGame.
     /// </summary>
     public void DoorT1_P()
     {
@@ -545,6 +544,7 @@ public class Room : MonoBehaviour
             RoomNow = "P";
             ItemT1.SetActive(false);
             ItemP.SetActive(true);
+            GetComponent<SaveAndLoading>().ExitGame();
         }
     }
 

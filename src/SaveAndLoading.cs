@@ -42,12 +42,12 @@ public class SaveAndLoading : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Writes the "Continue" flag before the file, so a failure during serialization still leaves
-	/// the next Start trying to load.
+	/// Clears the "Continue" flag while the file is written and sets it after, so a failure during
+	/// serialization does not leave the next Start trying to load.
 	/// </summary>
 	public void ExitGame() //SaveItem
 	{
-		PlayerPrefs.SetString ("Game", "Continue");
+		PlayerPrefs.SetString ("Game", "");
 		PlayerPrefs.SetString ("RoomNow", gameObject.GetComponent<Room>().RoomNow);
 		XmlSerializer serializer = new XmlSerializer (typeof(ItemSave));
 		ItemSave SaveManager = new ItemSave ();
@@ -91,11 +91,11 @@ public class SaveAndLoading : MonoBehaviour {
 
 		SaveManager.K1PictureUsed = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().K1PictureUsed);
 
-		// No path separator is inserted, so the file name is appended directly to
-		// persistentDataPath's final folder name. FileMode.Create overwrites any earlier save.
-		using (FileStream stream = new FileStream (Application.persistentDataPath + "SaveItem.xml", FileMode.Create, FileAccess.Write)) {
+		// FileMode.Create overwrites any earlier save.
+		using (FileStream stream = new FileStream (Path.Combine (Application.persistentDataPath, "SaveItem.xml"), FileMode.Create, FileAccess.Write)) {
 			serializer.Serialize (stream, SaveManager);
 		}
+		PlayerPrefs.SetString ("Game", "Continue");
 	}
 
 	/// <summary>
@@ -106,7 +106,7 @@ public class SaveAndLoading : MonoBehaviour {
 	{
 		XmlSerializer serializer = new XmlSerializer (typeof(ItemSave));
 		ItemSave SaveManager = new ItemSave (); 
-		using (FileStream streamR = new FileStream (Application.persistentDataPath + "SaveItem.xml", FileMode.Open, FileAccess.Read)) {
+		using (FileStream streamR = new FileStream (Path.Combine (Application.persistentDataPath, "SaveItem.xml"), FileMode.Open, FileAccess.Read)) {
 			SaveManager = serializer.Deserialize (streamR) as ItemSave;
 		}
 
@@ -129,6 +129,7 @@ public class SaveAndLoading : MonoBehaviour {
 			gameObject.GetComponent<Room>().ItemK2_mini[1].transform.FindChild("Лестница").gameObject.SetActive(true);
 			gameObject.GetComponent<Room>().ItemK2_mini[0].transform.FindChild("Лестница").gameObject.SetActive(true);
 			UsedStairs = true;
+			gameObject.GetComponent<Room>().StairK2 = SaveManager.StairK2 == 1;
 			for (int i = 0; i < ItemInScene.Length; i++) {
 				if (ItemInScene[i].GetComponent<Item> ().Name == "Лестница") {
 					Destroy(ItemInScene[i]);

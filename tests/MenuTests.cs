@@ -141,7 +141,7 @@ public class MenuTests : GameTest
 		NewGame();
 		Play("Main Camera/BackMenu");
 		Assert.Equal("LoadingScene", Level);
-		Assert.True(File.Exists(Application.persistentDataPath + "SaveItem.xml"));
+		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "SaveItem.xml")));
 		Assert.Equal("Continue", PlayerPrefs.GetString("Game"));
 		Play("wait 0.1");
 		Assert.Equal(0, Level);

@@ -68,7 +68,7 @@ public class MonsterPuzzleTests : GameTest
 		Assert.Equal(("K1", "Continue"), (PlayerPrefs.GetString("RoomNow"), PlayerPrefs.GetString("Game")));
 		Assert.NotEqual(view, Room.ItemT2.transform.position);
 		Assert.Equal(new Vector3(0, 0, 0), Room.BackGround.transform.localPosition);
-		printed += Play("wait 2");
+		printed += Play("wait 3");
 		Assert.Contains("ad: interstitial", printed);
 		Assert.Contains("level 3 loaded\nmovie 2.mp4\nlevel 2 loaded", printed.Replace("\r", ""));
 		Play("wait 0.1");

@@ -144,6 +144,15 @@ public class RoomTests : GameTest
 	}
 
 	[Fact]
+	public void AMapPieceTakesTheLastTwoFreeSlotsToo()
+	{
+		NewGame();
+		Give(Save.ItemInScene.Select(i => i.name).Where(name => !name.StartsWith("Map")).ToArray());
+		Save.ItemInScene.First(i => i.name == "Map1").GetComponent<MapItem>().ItemClick();
+		Assert.Equal("Map", Inventory.ItemInvent[18].name);
+	}
+
+	[Fact]
 	public void HatchChestPictureAndStairsOpenOnlyWithTheirItems()
 	{
 		NewGame();
