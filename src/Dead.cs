@@ -37,7 +37,7 @@ public class Dead : MonoBehaviour {
                 Vector3 shake = Random.insideUnitCircle;
                 if (child.name != "BackGround" && child != this.transform)
                 {
-                    child.transform.localPosition += shake;
+                    child.localPosition += shake;
                 }
 
             }

@@ -55,8 +55,8 @@ public class SaveAndLoading : MonoBehaviour {
 		// Slots are copied by index, so the Inventory array must not be longer than
 		// ItemSave.ItemInvent (20) or the write goes out of range.
 		for (int i = 0; i < gameObject.GetComponent<Inventory> ().ItemInvent.Length; i++) {
-			if (gameObject.gameObject.GetComponent<Inventory> ().ItemInvent [i] != null) {
-				SaveManager.ItemInvent [i] = gameObject.GetComponent<Inventory> ().ItemInvent [i].gameObject.GetComponent<Item> ().Name;
+			if (gameObject.GetComponent<Inventory> ().ItemInvent [i] != null) {
+				SaveManager.ItemInvent [i] = gameObject.GetComponent<Inventory> ().ItemInvent [i].GetComponent<Item> ().Name;
 				// The map item carries its collected pieces; its flags are stored as 0/1 ints in
 				// ItemSave.Map, which must be at least as long as MapNumber is read here (4).
 				if (SaveManager.ItemInvent [i] == "Map") {
