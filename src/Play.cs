@@ -9,7 +9,7 @@ public class Play : MonoBehaviour {
 			// An empty Name skips the video; the scene load below starts after this call returns.
 			Handheld.PlayFullScreenMovie (Name, Color.black, FullScreenMovieControlMode.CancelOnInput);
 		}
-		AsyncOperation async = Application.LoadLevelAsync(LevelLoad);
+		Application.LoadLevelAsync(LevelLoad);
 		
 	}
 }

@@ -105,7 +105,7 @@ public class SaveAndLoading : MonoBehaviour {
 	public void LoadItem()
 	{
 		XmlSerializer serializer = new XmlSerializer (typeof(ItemSave));
-		ItemSave SaveManager = new ItemSave (); 
+		ItemSave SaveManager;
 		using (FileStream streamR = new FileStream (Path.Combine (Application.persistentDataPath, "SaveItem.xml"), FileMode.Open, FileAccess.Read)) {
 			SaveManager = serializer.Deserialize (streamR) as ItemSave;
 		}

@@ -18,17 +18,9 @@ namespace UnityEngine
 		public static void LoadLevel(int index) => EngineHost.RequestLevel(index);
 		public static void LoadLevel(string name) => EngineHost.RequestLevel(name);
 
-		public static AsyncOperation LoadLevelAsync(int index)
-		{
-			EngineHost.RequestLevel(index);
-			return new AsyncOperation();
-		}
+		public static void LoadLevelAsync(int index) => EngineHost.RequestLevel(index);
 
 		public static void OpenURL(string url) => EngineHost.Print("page " + url);
-	}
-
-	public class AsyncOperation
-	{
 	}
 
 	/// <summary>Strings kept in a file in persistentDataPath, so that they outlive the program.</summary>
