@@ -43,8 +43,8 @@ public class Inventory : MonoBehaviour {
 
     float timer;
 
-    int v1=21;
-    int v2=21;
+    int pistolSlot=21;
+    int bulletsSlot=21;
 
 	void Start () {
 	}
@@ -70,42 +70,42 @@ public class Inventory : MonoBehaviour {
                 {
                     // The search runs while either index is still 21; with duplicates the
                     // highest matching slot wins.
-                    if (v1 == 21 || v2 == 21)
+                    if (pistolSlot == 21 || bulletsSlot == 21)
                     {
                         for (int i = 0; i < ItemInvent.Length; i++)
                         {
                             if (ItemInvent[i] != null && ItemInvent[i].GetComponent<Item>().Name == "Пистолет 1")
                             {
-                                v1 = i;
+                                pistolSlot = i;
                             }
                             if (ItemInvent[i] != null && ItemInvent[i].GetComponent<Item>().Name == "Патроны")
                             {
-                                v2 = i;
+                                bulletsSlot = i;
                             }
                         }
                     }
                     else
-                        if (v1 != 21 && v2 != 21)
+                        if (pistolSlot != 21 && bulletsSlot != 21)
                         {
                             // Half-second cycle: below 0.25 the pistol slot is lit, above it the
-                            // ammunition slot, e.g. 0.1 lights v1, 0.3 lights v2. The selected
-                            // slot is never switched off.
+                            // ammunition slot, e.g. 0.1 lights pistolSlot, 0.3 lights bulletsSlot.
+                            // The selected slot is never switched off.
                             timer += Time.deltaTime;
                             if (timer > 0.25)
                             {
-                                if (v1 != GetItem)
+                                if (pistolSlot != GetItem)
                                 {
-                                    ButtonInventLight[v1].SetActive(false);
+                                    ButtonInventLight[pistolSlot].SetActive(false);
                                 }
-                                ButtonInventLight[v2].SetActive(true);
+                                ButtonInventLight[bulletsSlot].SetActive(true);
                             }
 
                             if (timer < 0.25)
                             {
-                                ButtonInventLight[v1].SetActive(true);
-                                if (v2 != GetItem)
+                                ButtonInventLight[pistolSlot].SetActive(true);
+                                if (bulletsSlot != GetItem)
                                 {
-                                    ButtonInventLight[v2].SetActive(false);
+                                    ButtonInventLight[bulletsSlot].SetActive(false);
                                 }
                             }
 
@@ -336,11 +336,11 @@ public class Inventory : MonoBehaviour {
 
         // Highlights are found by tag, so each must carry the "ButtonInventLight" tag to be
         // cleared.
-        foreach (GameObject iGameColiderButton in GameObject.FindGameObjectsWithTag("ButtonInventLight"))
+        foreach (GameObject buttonLight in GameObject.FindGameObjectsWithTag("ButtonInventLight"))
         {
-            if (iGameColiderButton.active == true)
+            if (buttonLight.active == true)
             {
-                iGameColiderButton.SetActive(false);
+                buttonLight.SetActive(false);
             }
         }
     }
