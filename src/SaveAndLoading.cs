@@ -50,50 +50,50 @@ public class SaveAndLoading : MonoBehaviour {
 		PlayerPrefs.SetString ("Game", "");
 		PlayerPrefs.SetString ("RoomNow", gameObject.GetComponent<Room>().RoomNow);
 		XmlSerializer serializer = new XmlSerializer (typeof(ItemSave));
-		ItemSave SaveManager = new ItemSave ();
+		ItemSave save = new ItemSave ();
 
 		// Slots are copied by index, so the Inventory array must not be longer than
 		// ItemSave.ItemInvent (20) or the write goes out of range.
 		for (int i = 0; i < gameObject.GetComponent<Inventory> ().ItemInvent.Length; i++) {
 			if (gameObject.GetComponent<Inventory> ().ItemInvent [i] != null) {
-				SaveManager.ItemInvent [i] = gameObject.GetComponent<Inventory> ().ItemInvent [i].GetComponent<Item> ().Name;
+				save.ItemInvent [i] = gameObject.GetComponent<Inventory> ().ItemInvent [i].GetComponent<Item> ().Name;
 				// The map item carries its collected pieces; its flags are stored as 0/1 ints in
 				// ItemSave.Map, which must be at least as long as MapNumber is read here (4).
-				if (SaveManager.ItemInvent [i] == "Map") {
-					for (int j = 0; j < SaveManager.Map.Length; j++) {
-						SaveManager.Map [j] = System.Convert.ToInt32 (gameObject.GetComponent<Inventory> ().ItemInvent [i].GetComponent<MapItem> ().MapNumber [j]);
+				if (save.ItemInvent [i] == "Map") {
+					for (int j = 0; j < save.Map.Length; j++) {
+						save.Map [j] = System.Convert.ToInt32 (gameObject.GetComponent<Inventory> ().ItemInvent [i].GetComponent<MapItem> ().MapNumber [j]);
 					}
 				}
 			} else {
 				// "0" marks an empty slot; LoadItem finds no item with that name, so the slot
 				// stays as it is.
-				SaveManager.ItemInvent [i] = "0";
+				save.ItemInvent [i] = "0";
 			}
 		}
 
 		// Booleans are stored as 0/1 ints; LoadItem treats only exactly 1 as true.
-		SaveManager.ChestHold1Open = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().ChestHold1Open);
-		SaveManager.DoorT3Open = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().DoorT3Open);
-		SaveManager.DoorK2Open = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().DoorK2Open);
-		SaveManager.DoorK3Open = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().DoorK3Open);
-		SaveManager.DoorPOpen = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().DoorPOpen);
-		SaveManager.DoorK1_T2 = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().DoorK1_T2);
-		SaveManager.StairK2 = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().StairK2);
-		SaveManager.ЛюкОткрыт = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().ЛюкОткрыт);
+		save.ChestHold1Open = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().ChestHold1Open);
+		save.DoorT3Open = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().DoorT3Open);
+		save.DoorK2Open = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().DoorK2Open);
+		save.DoorK3Open = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().DoorK3Open);
+		save.DoorPOpen = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().DoorPOpen);
+		save.DoorK1_T2 = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().DoorK1_T2);
+		save.StairK2 = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().StairK2);
+		save.ЛюкОткрыт = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().ЛюкОткрыт);
 
-		SaveManager.MonsterT2Dead = System.Convert.ToInt32 (MonsterT2Dead);
-		SaveManager.MonsterT3Dead = System.Convert.ToInt32 (MonsterT3Dead);
-		SaveManager.MonsterK2Dead = System.Convert.ToInt32 (MonsterK2Dead);
-		SaveManager.MonsterK3Dead = System.Convert.ToInt32 (MonsterK3Dead);
-		SaveManager.MonsterT1Dead = System.Convert.ToInt32 (MonsterT1Dead);
-		SaveManager.UsedStairs = System.Convert.ToInt32 (UsedStairs);
-		SaveManager.PazzleK2Open = System.Convert.ToInt32(PazzleK2Open);
+		save.MonsterT2Dead = System.Convert.ToInt32 (MonsterT2Dead);
+		save.MonsterT3Dead = System.Convert.ToInt32 (MonsterT3Dead);
+		save.MonsterK2Dead = System.Convert.ToInt32 (MonsterK2Dead);
+		save.MonsterK3Dead = System.Convert.ToInt32 (MonsterK3Dead);
+		save.MonsterT1Dead = System.Convert.ToInt32 (MonsterT1Dead);
+		save.UsedStairs = System.Convert.ToInt32 (UsedStairs);
+		save.PazzleK2Open = System.Convert.ToInt32(PazzleK2Open);
 
-		SaveManager.K1PictureUsed = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().K1PictureUsed);
+		save.K1PictureUsed = System.Convert.ToInt32 (gameObject.GetComponent<Room> ().K1PictureUsed);
 
 		// FileMode.Create overwrites any earlier save.
 		using (FileStream stream = new FileStream (Path.Combine (Application.persistentDataPath, "SaveItem.xml"), FileMode.Create, FileAccess.Write)) {
-			serializer.Serialize (stream, SaveManager);
+			serializer.Serialize (stream, save);
 		}
 		PlayerPrefs.SetString ("Game", "Continue");
 	}
@@ -105,14 +105,14 @@ public class SaveAndLoading : MonoBehaviour {
 	public void LoadItem()
 	{
 		XmlSerializer serializer = new XmlSerializer (typeof(ItemSave));
-		ItemSave SaveManager;
+		ItemSave save;
 		using (FileStream streamR = new FileStream (Path.Combine (Application.persistentDataPath, "SaveItem.xml"), FileMode.Open, FileAccess.Read)) {
-			SaveManager = serializer.Deserialize (streamR) as ItemSave;
+			save = serializer.Deserialize (streamR) as ItemSave;
 		}
 
 		// Monster slot 4 is reactivated here, but MonsterT1Dead below destroys the same slot, so
 		// that block must run after this one.
-		if (SaveManager.PazzleK2Open == 1) {
+		if (save.PazzleK2Open == 1) {
 			for (int i = 0; i < ItemInScene.Length; i++) {
 				// Destroy takes effect at frame end, so destroyed entries are still non-null and
 				// named during the rest of this method, and later name checks still match them.
@@ -125,18 +125,18 @@ public class SaveAndLoading : MonoBehaviour {
 			K2PazzleClose.SetActive(false);
 			PazzleK2Open = true;
 		}
-		if (SaveManager.UsedStairs == 1) {
+		if (save.UsedStairs == 1) {
 			gameObject.GetComponent<Room>().ItemK2_mini[1].transform.FindChild("Лестница").gameObject.SetActive(true);
 			gameObject.GetComponent<Room>().ItemK2_mini[0].transform.FindChild("Лестница").gameObject.SetActive(true);
 			UsedStairs = true;
-			gameObject.GetComponent<Room>().StairK2 = SaveManager.StairK2 == 1;
+			gameObject.GetComponent<Room>().StairK2 = save.StairK2 == 1;
 			for (int i = 0; i < ItemInScene.Length; i++) {
 				if (ItemInScene[i].GetComponent<Item> ().Name == "Лестница") {
 					Destroy(ItemInScene[i]);
 				}
 			}
 		}
-		if (SaveManager.MonsterT2Dead == 1) {
+		if (save.MonsterT2Dead == 1) {
 			Destroy (Monsters [0]);
 			MonsterT2Dead = true;
 			for (int i = 0; i < ItemInScene.Length; i++) {
@@ -148,7 +148,7 @@ public class SaveAndLoading : MonoBehaviour {
 				}
 			}
 		}
-		if (SaveManager.MonsterK3Dead == 1) {
+		if (save.MonsterK3Dead == 1) {
 			Destroy (Monsters [3]);
 			MonsterK3Dead = true;
 			for (int i = 0; i < ItemInScene.Length; i++) {
@@ -160,7 +160,7 @@ public class SaveAndLoading : MonoBehaviour {
 				}
 			}
 		}
-		if (SaveManager.MonsterK2Dead == 1) {
+		if (save.MonsterK2Dead == 1) {
 			Destroy (Monsters [2]);
 			MonsterK2Dead = true;
 			for (int i = 0; i < ItemInScene.Length; i++) {
@@ -169,7 +169,7 @@ public class SaveAndLoading : MonoBehaviour {
 				}
 			}
 		}
-		if (SaveManager.MonsterT1Dead == 1) {
+		if (save.MonsterT1Dead == 1) {
 			Destroy (Monsters [4]);
 			MonsterT1Dead = true;
 			for (int i = 0; i < ItemInScene.Length; i++) {
@@ -178,7 +178,7 @@ public class SaveAndLoading : MonoBehaviour {
 				}
 			}
 		}
-		if (SaveManager.MonsterT3Dead == 1) {
+		if (save.MonsterT3Dead == 1) {
 			Destroy (Monsters [1]);
 			MonsterT3Dead = true;
 			for (int i = 0; i < ItemInScene.Length; i++) {
@@ -187,7 +187,7 @@ public class SaveAndLoading : MonoBehaviour {
 				}
 			}
 		}
-		if (SaveManager.DoorK1_T2 == 1) {
+		if (save.DoorK1_T2 == 1) {
 			for (int i = 0; i < ItemInScene.Length; i++) {
 				if (ItemInScene [i].GetComponent<Item> ().Name == "Топор") {
 					// The axe's Arrow1 is a separate object and has to be destroyed alongside it.
@@ -200,7 +200,7 @@ public class SaveAndLoading : MonoBehaviour {
 			gameObject.GetComponent<Room> ().DoorK1_T2open.SetActive (true);
 		}
 
-		if (SaveManager.K1PictureUsed == 1) {
+		if (save.K1PictureUsed == 1) {
 			for (int i = 0; i < ItemInScene.Length; i++) {
 				if (ItemInScene [i].GetComponent<Item> ().Name == "Свеча") {
 					Destroy (ItemInScene [i]);
@@ -214,7 +214,7 @@ public class SaveAndLoading : MonoBehaviour {
 			gameObject.GetComponent<Room> ().K1 = gameObject.GetComponent<Room>().K1_2;
 		}
 
-		if (SaveManager.ЛюкОткрыт == 1) {
+		if (save.ЛюкОткрыт == 1) {
 			for (int i = 0; i < ItemInScene.Length; i++) {
 				if (ItemInScene [i].GetComponent<Item> ().Name == "КлючКрасный") {
 					Destroy (ItemInScene [i]);
@@ -226,7 +226,7 @@ public class SaveAndLoading : MonoBehaviour {
 			gameObject.GetComponent<Room> ().ЛюкOpen ();
 		}
 
-		if (SaveManager.ChestHold1Open == 1) {
+		if (save.ChestHold1Open == 1) {
 			gameObject.GetComponent<Room>().ChestHold1Open = true;
 			for (int i = 0; i < ItemInScene.Length; i++) {
 				// The background is set on every loop pass; this has no effect only when
@@ -239,7 +239,7 @@ public class SaveAndLoading : MonoBehaviour {
 				}
 			}
 		}
-		if (SaveManager.DoorK3Open == 1) {
+		if (save.DoorK3Open == 1) {
 			for (int i = 0; i < ItemInScene.Length; i++) {
 				if (ItemInScene [i].GetComponent<Item> ().Name == "Ключ золотой") {
 					Destroy (ItemInScene [i]);
@@ -247,7 +247,7 @@ public class SaveAndLoading : MonoBehaviour {
 			}
 			gameObject.GetComponent<Room>().DoorK3Open = true;
 		}
-		if (SaveManager.DoorK2Open == 1) {
+		if (save.DoorK2Open == 1) {
 			for (int i = 0; i < ItemInScene.Length; i++) {
 				if (ItemInScene [i].GetComponent<Item> ().Name == "Ключ желтый") {
 					Destroy (ItemInScene [i]);
@@ -255,7 +255,7 @@ public class SaveAndLoading : MonoBehaviour {
 			}
 			gameObject.GetComponent<Room>().DoorK2Open = true;
 		}
-		if (SaveManager.DoorPOpen == 1) {
+		if (save.DoorPOpen == 1) {
 			for (int i = 0; i < ItemInScene.Length; i++) {
 				if (ItemInScene [i].GetComponent<Item> ().Name == "Ключ синий") {
 					Destroy (ItemInScene [i]);
@@ -266,7 +266,7 @@ public class SaveAndLoading : MonoBehaviour {
 			// T1 and is overwritten when both are set.
 			gameObject.GetComponent<Room>().T1 = gameObject.GetComponent<Room>().T1OpenP;
 		}
-		if (SaveManager.DoorT3Open == 1) {
+		if (save.DoorT3Open == 1) {
 			for (int i = 0; i < ItemInScene.Length; i++) {
 				if (ItemInScene [i].GetComponent<Item> ().Name == "Ключ зеленый") {
 					Destroy (ItemInScene [i]);
@@ -274,17 +274,17 @@ public class SaveAndLoading : MonoBehaviour {
 			}
 			gameObject.GetComponent<Room>().DoorT3Open = true;
 		}
-		for (int i = 0; i < SaveManager.ItemInvent.Length; i++) {
+		for (int i = 0; i < save.ItemInvent.Length; i++) {
 			for (int j = 0; j < ItemInvent.Length; j++) {
 				// Matches saved names against the prefab list; if two prefabs share a name the
 				// later one wins the slot.
-				if (SaveManager.ItemInvent [i] == ItemInvent [j].GetComponent<Item> ().Name) {
+				if (save.ItemInvent [i] == ItemInvent [j].GetComponent<Item> ().Name) {
 					gameObject.GetComponent<Inventory> ().ItemInvent [i] = ItemInvent [j];
-					if (SaveManager.ItemInvent [i] == "Map") {
-						for (int t = 0; t < SaveManager.Map.Length; t++) {
+					if (save.ItemInvent [i] == "Map") {
+						for (int t = 0; t < save.Map.Length; t++) {
 							// Map piece t maps to scene item "Map{t+1}"; only the first three
 							// pieces have a scene pickup to remove.
-							if (SaveManager.Map[t] == 0) {
+							if (save.Map[t] == 0) {
 								gameObject.GetComponent<Inventory> ().ItemInvent [i].GetComponent<MapItem> ().MapNumber [t] = false;
 							} else {
 								gameObject.GetComponent<Inventory> ().ItemInvent [i].GetComponent<MapItem> ().MapNumber [t] = true;
@@ -307,11 +307,11 @@ public class SaveAndLoading : MonoBehaviour {
 		}
 		// Removes scene copies of items already held; combined items also clear the parts they
 		// were made from, e.g. a loaded pistol removes "Пистолет 1" and "Патроны".
-		for (int i = 0; i < SaveManager.ItemInvent.Length; i++) {
+		for (int i = 0; i < save.ItemInvent.Length; i++) {
 			for (int j = 0; j < ItemInScene.Length; j++) {
 				// Only this check guards against null, though an ItemInScene entry left null would
 				// already throw in the earlier loops.
-				if (ItemInScene [j] != null && SaveManager.ItemInvent [i] == ItemInScene [j].GetComponent<Item> ().Name) {
+				if (ItemInScene [j] != null && save.ItemInvent [i] == ItemInScene [j].GetComponent<Item> ().Name) {
 					if (ItemInScene [j].GetComponent<Item> ().Name == "Топор") {
 						Destroy (ItemInScene [j].GetComponent<Item> ().Arrow1);
 					}
@@ -319,7 +319,7 @@ public class SaveAndLoading : MonoBehaviour {
 				}
 				// This check does not depend on j, so the inner sweep is repeated once for every
 				// ItemInScene entry.
-				if (SaveManager.ItemInvent [i] == "Пистолет заряженный 1") {
+				if (save.ItemInvent [i] == "Пистолет заряженный 1") {
 					for (int j2 = 0; j2 < ItemInScene.Length; j2++) {
 						if (ItemInScene [j2].GetComponent<Item> ().Name == "Пистолет 1") {
 							Destroy (ItemInScene [j2]);
@@ -329,7 +329,7 @@ public class SaveAndLoading : MonoBehaviour {
 						}
 					}
 				}
-				if (SaveManager.ItemInvent [i] == "Пистолет заряженный 2") {
+				if (save.ItemInvent [i] == "Пистолет заряженный 2") {
 					for (int j2 = 0; j2 < ItemInScene.Length; j2++) {
 						if (ItemInScene [j2].GetComponent<Item> ().Name == "Ружье") {
 							Destroy (ItemInScene [j2]);
@@ -339,7 +339,7 @@ public class SaveAndLoading : MonoBehaviour {
 						}
 					}
 				}
-				if (SaveManager.ItemInvent [i] == "Зажженная свеча") {
+				if (save.ItemInvent [i] == "Зажженная свеча") {
 					for (int j2 = 0; j2 < ItemInScene.Length; j2++) {
 						if (ItemInScene [j2].GetComponent<Item> ().Name == "Свеча") {
 							Destroy (ItemInScene [j2]);
