@@ -14,8 +14,8 @@ public class PazzleK3 : MonoBehaviour {
 	public bool Replasment;
 	public int Cool;
 	public bool End;
-	private int k;
-	private int k1;
+	private int dragged;
+	private int empty;
 	public GameObject[] Image = new GameObject[20];
 	public GameObject Item;
     public GameObject OpenPazzle;
@@ -29,14 +29,14 @@ public class PazzleK3 : MonoBehaviour {
 
 			// A Slerp factor of 1 jumps straight to the target, so the swap finishes within one
 			// frame.
-			Image [k].transform.position = Vector3.Slerp(Image [k].transform.position, oldPos, 1f);
-			Image [k1].transform.position = Vector3.Slerp(Image [k1].transform.position, startPos, 1f);
-			if (Image [k].transform.position == oldPos && Image [k1].transform.position == startPos) {
+			Image [dragged].transform.position = Vector3.Slerp(Image [dragged].transform.position, oldPos, 1f);
+			Image [empty].transform.position = Vector3.Slerp(Image [empty].transform.position, startPos, 1f);
+			if (Image [dragged].transform.position == oldPos && Image [empty].transform.position == startPos) {
 				Replasment = false;
 				// The array swap follows the positions so that name checks match the new layout.
-				GameObject o1 = Image [k];
-				Image [k] = Image [k1];
-				Image [k1] = o1;
+				GameObject o1 = Image [dragged];
+				Image [dragged] = Image [empty];
+				Image [empty] = o1;
 
 			}
 		}
@@ -69,7 +69,7 @@ public class PazzleK3 : MonoBehaviour {
 	public void Down(int i){
 		if (!Replasment) {
 
-			k = i;
+			dragged = i;
 
 			startPos = Image [i].transform.position;
 			Drag = true;
@@ -88,7 +88,7 @@ public class PazzleK3 : MonoBehaviour {
 		// Only tiles named "16" or "20" act as the empty slots a dragged tile can swap with.
 		if (Drag) {
 			if (Image [i].name == "16") {
-				k1 = i;
+				empty = i;
 				oldPos = Image [i].transform.position;
 				Replasment = true;
 			} else {
@@ -97,7 +97,7 @@ public class PazzleK3 : MonoBehaviour {
 			// Drag is cleared by whichever check fails, so a swap started on "16" still drops
 			// Drag, which the swap itself does not need.
 			if (Image [i].name == "20") {
-				k1 = i;
+				empty = i;
 				oldPos = Image [i].transform.position;
 				Replasment = true;
 			} else {
